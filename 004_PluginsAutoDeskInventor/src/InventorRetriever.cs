@@ -34,6 +34,11 @@ namespace Plugins.AutoDeskInventor
             return string.Equals(applicationFilename, "Inventor.exe", StringComparison.OrdinalIgnoreCase);
         }
 
+        protected override DocumentInfo GetDocumentInfo(ApplicationInfo application)
+        {
+            return GetOpenDocument();
+        }
+
         private DocumentInfo GetOpenDocument()
         {
             object autodeskInventorAppObject = null;
