@@ -8,14 +8,20 @@ namespace ClientPlugins.Timelines.ExchangeCalendar.LegacyApi
 {
     public class ExchangeCalendarService
     {
+        /// <summary>
+        /// The Exchange Web Services endpoint that every call uses; a caller may point it at
+        /// another server.
+        /// </summary>
+        public static Uri ServiceAddress = new Uri("https://outlook.office365.com/EWS/Exchange.asmx");
+
         public static IEnumerable<Exchange365WS.CalendarItemType> GetCalendarItems(
            string username,
            string password,
            DateTime from,
            DateTime to)
         {
-            // The legacy path always uses this fixed Exchange Web Services endpoint.
-            var URI = new Uri("https://outlook.office365.com/EWS/Exchange.asmx");
+            // The legacy path uses the endpoint that ServiceAddress holds.
+            var URI = ServiceAddress;
 
             var basicHttpBinding = new BasicHttpBinding();
             // Transport security means HTTPS, which Basic authentication needs because the name
