@@ -4,6 +4,10 @@ using System.Net;
 using ClientPlugins.Timelines.ExchangeCalendar.LegacyApi;
 using Xunit;
 
+// The tests share process-wide settings (the Exchange address, the certificate check, the Outlook
+// profile), so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 public class ExchangeCalendarTests
 {
 	static readonly DateTime Day = new DateTime(2026, 12, 14, 0, 0, 0, DateTimeKind.Utc);

@@ -48,7 +48,7 @@ namespace ClientPlugins.Timelines.ExchangeCalendar.LegacyApi
             return FindCalendarItems(client, request);
         }
 
-        private static IEnumerable<Exchange365WS.CalendarItemType> FindCalendarItems(
+        internal static IEnumerable<Exchange365WS.CalendarItemType> FindCalendarItems(
             Exchange365WS.ExchangeServicePortTypeClient client,
             Exchange365WS.CalendarViewType view)
         {

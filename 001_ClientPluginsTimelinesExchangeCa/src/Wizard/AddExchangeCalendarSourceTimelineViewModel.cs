@@ -12,7 +12,6 @@ using Oblatix.ManicTime.Common.Servers.Repositories;
 using Oblatix.ManicTime.Plugins;
 using Oblatix.ManicTime.Shared;
 using Oblatix.ManicTime.Shared.AppSettings;
-using Oblatix.ManicTime.Shared.DateTime;
 using Oblatix.ManicTime.Shared.Helpers;
 using Oblatix.ManicTime.Shared.Logging;
 
