@@ -37,7 +37,7 @@ public class DocumentPluginTests
 		var document = retriever.GetDocument(Application(browser, "Yandex ", 15, 101));
 		Assert.Equal("news.example.org/world", document.Title);
 		Assert.Equal("news.example.org", document.Domain);
-		Assert.Equal("http://Yandex.browser", document.Url);
+		Assert.Equal("https://news.example.org/world", document.Url);
 		Assert.Equal("news.example.org", retriever.GetDocument(Application(browser, "Yandex", 15, 102)).Domain);
 		Assert.Null(retriever.GetDocument(Application(browser, "Yandex", 16, 101)));
 		Assert.Null(retriever.GetDocument(Application(browser, "Chrome", 15, 101)));

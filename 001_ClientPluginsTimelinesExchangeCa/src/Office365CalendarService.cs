@@ -28,19 +28,29 @@ namespace ClientPlugins.Timelines.ExchangeCalendar
             {
                 var client = new ExchangeServicePortTypeClient(
                     new BasicHttpBinding(BasicHttpSecurityMode.Transport), new EndpointAddress(ExchangeCalendarService.ServiceAddress));
-                using (new OperationContextScope(client.InnerChannel))
+                try
                 {
-                    var httpRequest = new HttpRequestMessageProperty();
-                    httpRequest.Headers[HttpRequestHeader.Authorization] = "Bearer " + _credentials.AccessToken;
-                    OperationContext.Current.OutgoingMessageProperties[HttpRequestMessageProperty.Name] = httpRequest;
-
-                    return ExchangeCalendarService.FindCalendarItems(client, new CalendarViewType
+                    using (new OperationContextScope(client.InnerChannel))
                     {
-                        StartDate = from,
-                        EndDate = to,
-                        MaxEntriesReturned = maxEntries ?? 100,
-                        MaxEntriesReturnedSpecified = true
-                    });
+                        var httpRequest = new HttpRequestMessageProperty();
+                        httpRequest.Headers[HttpRequestHeader.Authorization] = "Bearer " + _credentials.AccessToken;
+                        OperationContext.Current.OutgoingMessageProperties[HttpRequestMessageProperty.Name] = httpRequest;
+
+                        var items = ExchangeCalendarService.FindCalendarItems(client, new CalendarViewType
+                        {
+                            StartDate = from,
+                            EndDate = to,
+                            MaxEntriesReturned = maxEntries ?? 100,
+                            MaxEntriesReturnedSpecified = true
+                        });
+                        client.Close();
+                        return items;
+                    }
+                }
+                catch
+                {
+                    client.Abort();
+                    throw;
                 }
             });
         }

@@ -68,7 +68,7 @@ internal class AssemblyResolver
 			{
 				if (AssemblyNames == null)
 				{
-					Stream manifestResourceStream = typeof(AssemblyResolver).Assembly.GetManifestResourceStream(Lookup.Invoke(125));
+					using Stream manifestResourceStream = typeof(AssemblyResolver).Assembly.GetManifestResourceStream(Lookup.Invoke(125));
 					if (manifestResourceStream != null)
 					{
 						LoadedAssembly = LoadAssembly(manifestResourceStream);
@@ -101,7 +101,7 @@ internal class AssemblyResolver
 
 	private static Assembly LoadAssembly(Stream stream)
 	{
-		BinaryReader binaryReader = new BinaryReader(StreamFactory.djd(stream));
+		using BinaryReader binaryReader = new BinaryReader(StreamFactory.djd(stream));
 		int count = binaryReader.ReadInt32() ^ 581181841;
 		string[] names = new string[count];
 		for (int i = 0; i < count; i++)
@@ -114,13 +114,12 @@ internal class AssemblyResolver
 			}
 			names[i] = new string(chars);
 		}
-		// Names are published before the assembly bytes are read, so a later failure leaves names
-		// set while LoadedAssembly stays null.
-		AssemblyNames = names;
 		int length = binaryReader.ReadInt32() ^ 1281475948;
-		byte[] array = new byte[length];
-		// One Read call may return fewer bytes than requested; the rest stay zero.
-		binaryReader.Read(array, 0, length);
-		return Assembly.Load(array);
+		byte[] array = binaryReader.ReadBytes(length);
+		// Names are published only once the assembly is loaded, so a resolve that sees them
+		// always finds LoadedAssembly set, and a failure leaves them null for a retry.
+		LoadedAssembly = Assembly.Load(array);
+		AssemblyNames = names;
+		return LoadedAssembly;
 	}
 }

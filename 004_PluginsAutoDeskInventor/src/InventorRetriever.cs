@@ -42,6 +42,7 @@ namespace Plugins.AutoDeskInventor
         private DocumentInfo GetOpenDocument()
         {
             object autodeskInventorAppObject = null;
+            object activeDocument = null;
 
             try
             {
@@ -49,7 +50,7 @@ namespace Plugins.AutoDeskInventor
                 autodeskInventorAppObject = RunDocument.GetRunningObjectByProcessName("Inventor");
                 {
                     // Get the document that is active in the running instance.
-                    var activeDocument = autodeskInventorAppObject.GetPropertyValue("ActiveDocument");
+                    activeDocument = autodeskInventorAppObject.GetPropertyValue("ActiveDocument");
 
                     // The full path is the identifier, so two files with the same name in
                     // different folders stay separate.
@@ -72,8 +73,12 @@ namespace Plugins.AutoDeskInventor
             }
             finally
             {
-                // Runs on every exit, including early returns and exceptions, so the running
-                // application object is always released.
+                // Runs on every exit, including early returns and exceptions, so the active
+                // document and the running application object are always released.
+                if (activeDocument != null)
+                {
+                    Marshal.ReleaseComObject(activeDocument);
+                }
                 if (autodeskInventorAppObject != null)
                 {
                     Marshal.ReleaseComObject(autodeskInventorAppObject);

@@ -45,7 +45,19 @@ namespace ClientPlugins.Timelines.ExchangeCalendar.LegacyApi
                 MaxEntriesReturnedSpecified = true
             };
 
-            return FindCalendarItems(client, request);
+            // The client is closed after the call, or aborted when the call fails, so no channel
+            // stays open between refreshes.
+            try
+            {
+                var items = FindCalendarItems(client, request);
+                client.Close();
+                return items;
+            }
+            catch
+            {
+                client.Abort();
+                throw;
+            }
         }
 
         internal static IEnumerable<Exchange365WS.CalendarItemType> FindCalendarItems(

@@ -35,9 +35,7 @@ namespace Plugins.Yandex
 				var documentInfo = new DocumentInfo();
 				documentInfo.Title = url.GetTitle();
 				documentInfo.Domain = url.GetDomain();
-				// The URL is always this fixed string. Only the title and domain come from the
-				// address read from the window.
-				documentInfo.Url = "http://Yandex.browser";
+				documentInfo.Url = url.AbsoluteUri;
 				return documentInfo;
 			}
 
