@@ -5,7 +5,7 @@ using System.IO;
 
 public static class StreamFactory
 {
-	public static MemoryStream djd(Stream stream)
+	public static MemoryStream Decode(Stream stream)
 	{
 		throw new NotSupportedException("The Migrator's hidden resources are not decoded here.");
 	}

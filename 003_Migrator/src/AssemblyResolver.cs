@@ -44,12 +44,12 @@ internal class AssemblyResolver
 
 	public static string DecodeString(int key)
 	{
-		char[] array = "fVYiO".ToCharArray();
-		for (int num = array.Length - 1; num >= 0; num--)
+		char[] chars = "fVYiO".ToCharArray();
+		for (int i = chars.Length - 1; i >= 0; i--)
 		{
-			array[num] = (char)(array[num] ^ 0x5D ^ key);
+			chars[i] = (char)(chars[i] ^ 0x5D ^ key);
 		}
-		return new string(array);
+		return new string(chars);
 	}
 
 	public static Assembly OnResourceResolve(object sender, ResolveEventArgs args)
@@ -101,7 +101,7 @@ internal class AssemblyResolver
 
 	private static Assembly LoadAssembly(Stream stream)
 	{
-		using BinaryReader binaryReader = new BinaryReader(StreamFactory.djd(stream));
+		using BinaryReader binaryReader = new BinaryReader(StreamFactory.Decode(stream));
 		int count = binaryReader.ReadInt32() ^ 581181841;
 		string[] names = new string[count];
 		for (int i = 0; i < count; i++)

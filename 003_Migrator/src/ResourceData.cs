@@ -28,7 +28,7 @@ internal class ResourceData
 
 		private ResourceTables()
 		{
-			MemoryStream stream = StreamFactory.djd(Assembly.GetExecutingAssembly().GetManifestResourceStream(NameProvider.Invoke()));
+			MemoryStream stream = StreamFactory.Decode(Assembly.GetExecutingAssembly().GetManifestResourceStream(NameProvider.Invoke()));
 			Load(stream);
 		}
 
@@ -37,43 +37,43 @@ internal class ResourceData
 			BinaryReader binaryReader = new BinaryReader(stream);
 			// Each section starts with an XOR-masked count; a count of zero or less leaves that
 			// table null, so reads from it throw.
-			int num = binaryReader.ReadInt32() ^ 671762851;
-			if (num > 0)
+			int count = binaryReader.ReadInt32() ^ 671762851;
+			if (count > 0)
 			{
-				Int32Values = new int[num];
+				Int32Values = new int[count];
 				// Fills from the last index down, so the stream holds each table in reverse order.
-				while (--num >= 0)
+				while (--count >= 0)
 				{
-					Int32Values[num] = binaryReader.ReadInt32() ^ 2033623644;
+					Int32Values[count] = binaryReader.ReadInt32() ^ 2033623644;
 				}
 			}
-			num = binaryReader.ReadInt32() ^ 2043156731;
-			if (num > 0)
+			count = binaryReader.ReadInt32() ^ 2043156731;
+			if (count > 0)
 			{
-				Int64Values = new long[num];
-				while (--num >= 0)
+				Int64Values = new long[count];
+				while (--count >= 0)
 				{
 					// The long mask covers only the low 32 bits of each value.
-					Int64Values[num] = binaryReader.ReadInt64() ^ 374225451;
+					Int64Values[count] = binaryReader.ReadInt64() ^ 374225451;
 				}
 			}
-			num = binaryReader.ReadInt32() ^ 867980783;
-			if (num > 0)
+			count = binaryReader.ReadInt32() ^ 867980783;
+			if (count > 0)
 			{
-				SingleValues = new float[num];
-				while (--num >= 0)
+				SingleValues = new float[count];
+				while (--count >= 0)
 				{
 					// Float and double entries are stored unmasked; only their counts are masked.
-					SingleValues[num] = binaryReader.ReadSingle();
+					SingleValues[count] = binaryReader.ReadSingle();
 				}
 			}
-			num = binaryReader.ReadInt32() ^ 1352964107;
-			if (num > 0)
+			count = binaryReader.ReadInt32() ^ 1352964107;
+			if (count > 0)
 			{
-				DoubleValues = new double[num];
-				while (--num >= 0)
+				DoubleValues = new double[count];
+				while (--count >= 0)
 				{
-					DoubleValues[num] = binaryReader.ReadDouble();
+					DoubleValues[count] = binaryReader.ReadDouble();
 				}
 			}
 		}
@@ -181,18 +181,18 @@ internal class ResourceData
 
 	public static Array LoadArray(byte[] data)
 	{
-		using MemoryStream stream = StreamFactory.djd(new MemoryStream(data));
+		using MemoryStream stream = StreamFactory.Decode(new MemoryStream(data));
 		return ResourceTables.ReadArray(stream);
 	}
 
 	public static string GetResourceName()
 	{
-		char[] array = "\u000C5\u0017-\u0019".ToCharArray();
+		char[] chars = "\u000C5\u0017-\u0019".ToCharArray();
 		// Every character is XORed with 0x61 to yield the resource name.
-		for (int num = array.Length - 1; num >= 0; num--)
+		for (int i = chars.Length - 1; i >= 0; i--)
 		{
-			array[num] = (char)(array[num] ^ 0x61);
+			chars[i] = (char)(chars[i] ^ 0x61);
 		}
-		return new string(array);
+		return new string(chars);
 	}
 }
