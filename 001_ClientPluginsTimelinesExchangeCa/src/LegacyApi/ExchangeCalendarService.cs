@@ -20,16 +20,13 @@ namespace ClientPlugins.Timelines.ExchangeCalendar.LegacyApi
            DateTime from,
            DateTime to)
         {
-            // The legacy path uses the endpoint that ServiceAddress holds.
-            var URI = ServiceAddress;
-
             var basicHttpBinding = new BasicHttpBinding();
             // Transport security means HTTPS, which Basic authentication needs because the name
             // and password are sent with each request.
             basicHttpBinding.Security.Mode = BasicHttpSecurityMode.Transport;
             basicHttpBinding.Security.Transport.ClientCredentialType = HttpClientCredentialType.Basic;
 
-            var endpoint = new EndpointAddress(URI);
+            var endpoint = new EndpointAddress(ServiceAddress);
             var client = new ExchangeServicePortTypeClient(basicHttpBinding, endpoint);
 
             client.ClientCredentials.UserName.UserName = username;

@@ -21,7 +21,7 @@ namespace ClientPlugins.Timelines.ExchangeCalendar.Wizard
     {
         private readonly ITimelineFactory _timelineFactory;
         private readonly ITimelineEntityFactory _timelineEntityFactory;
-        private readonly Office365Authentication _authentification;
+        private readonly Office365Authentication _authentication;
         private readonly Office365Credentials _credentials;
         private readonly Office365CalendarService _office365CalendarService;
         private readonly IPasswordEncryptor _passwordEncryptor;
@@ -113,16 +113,16 @@ namespace ClientPlugins.Timelines.ExchangeCalendar.Wizard
             ITimelineEntityFactory timelineEntityFactory,
             Office365Credentials credentials,
             Office365Authentication authentication,
-            Office365CalendarService office365CalenderService,
-            IPasswordEncryptor iPasswordEncryptor,
+            Office365CalendarService office365CalendarService,
+            IPasswordEncryptor passwordEncryptor,
             GlobalAppSettings globalAppSettings)
         {
             _timelineFactory = timelineFactory;
             _timelineEntityFactory = timelineEntityFactory;
             _credentials = credentials;
-            _authentification = authentication;
-            _office365CalendarService = office365CalenderService;
-            _passwordEncryptor = iPasswordEncryptor;
+            _authentication = authentication;
+            _office365CalendarService = office365CalendarService;
+            _passwordEncryptor = passwordEncryptor;
             _globalAppSettings = globalAppSettings;
 
             Name = Translation.Current["ExchangeCalendarTimeline.Name"];
@@ -187,7 +187,7 @@ namespace ClientPlugins.Timelines.ExchangeCalendar.Wizard
             {
                 // ConfigureAwait(false) lets the rest of the method run off the UI thread, so the
                 // property changes below may be raised from a worker thread.
-                await _authentification.RefreshTokenSilentlyAsync().ConfigureAwait(false);
+                await _authentication.RefreshTokenSilentlyAsync().ConfigureAwait(false);
                 // Fetching today's items, start and end both set to today's date, checks that the
                 // token really works against the calendar and not only that it refreshed.
                 await _office365CalendarService.GetCalendarItems(Clock.Now().Date, Clock.Now().Date, null);
