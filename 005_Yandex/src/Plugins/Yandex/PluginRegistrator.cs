@@ -35,11 +35,7 @@ namespace Plugins.Yandex
 
 			// A null result from the automation lookup is passed on unchanged, so this method
 			// returns null both outside the range and when no address is found.
-			DocumentInfo result = automationDocumentRetreiver.GetDocumentFromProcess(application.WindowHandle);
-			if (result != null)
-				return result;
-
-			return null;
+			return automationDocumentRetreiver.GetDocumentFromProcess(application.WindowHandle);
 		}
 	}
 }
